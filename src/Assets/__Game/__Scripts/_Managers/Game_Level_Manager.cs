@@ -177,7 +177,7 @@ public class Game_Level_Manager : MonoBehaviour
 			ObstalcesD[7] = Resources.Load("Obstacle_07_Sunshade_B") as GameObject;
 		}
 		
-		MAC.__Hval = MAC.HitCounter = string.Empty;
+		MAC.__Sval = MAC.__Hval = MAC.HitCounter = string.Empty;
 		HealthBar.guiTexture.texture = HealthBar3T;
 		
 		GameObject LocationA	= GameObject.Find("__Game_Core_Manager");
