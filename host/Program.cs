@@ -155,10 +155,10 @@ public static class Program
 
 	static void Set(GameObject target, string fieldName, string value)
 	{
-		foreach (Component component in ScriptsFirst(target))
+		foreach (MonoBehaviour component in target.GetComponents<MonoBehaviour>())
 		{
 			FieldInfo field = component.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public);
-			if (field != null && component is MonoBehaviour)
+			if (field != null)
 			{
 				field.SetValue(component, System.Convert.ChangeType(value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 				return;

@@ -142,7 +142,6 @@ public static class Scenes
 		{
 			dock.RefHolder[i] = Picture("Dock_Slot_" + (i + 1).ToString("00"), 0.1f + i * 0.065f, 0.05f, "Dock_Slot", null);
 			dock.DockElements[i] = Make("Dock_Product_" + (i + 1).ToString("00"), i * 10, 0, null);
-			dock.DockElements[i].transform.position = new Vector3(i * 10, 0, 200);
 			dock.DockElements[i].AddComponent<Animation>();
 		}
 		dock.IntialSize = new Vector3(1, 1, 1);

@@ -116,17 +116,9 @@ namespace UnityEngine
 
 	public struct Matrix4x4
 	{
-		public Vector3 translation;
-		public Quaternion rotation;
-		public Vector3 scale;
-
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
-			Matrix4x4 matrix;
-			matrix.translation = pos;
-			matrix.rotation = q;
-			matrix.scale = s;
-			return matrix;
+			return new Matrix4x4();
 		}
 	}
 
