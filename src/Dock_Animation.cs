@@ -236,8 +236,9 @@ GameObject result_screen = GameObject.Find ("Game_Screen_07");
 				}
 			}
 			
-			if(NumberPas == 100)
+			if(NumberPas == RefHolder.Length)
 			{
+				DockStateActive[ElementIndex] = false;
 				//On anime le slot principal que si le curseur n'est pas dans un bouton
 				DockElements[0].transform.localScale 	= Vector3.MoveTowards(DockElements[0].transform.localScale, DockElementsInitialScale[0], AnimForwardScaleSpeed* Time.deltaTime); 
 	           	DockElements[0].transform.position 		= Vector3.Lerp(DockElements[0].transform.position, DockElementsInitialPos[0], AnimForwardMvtSpeed * Time.deltaTime);

@@ -46,14 +46,19 @@ public class LevelTests
 		string light = Picture("PoliceLight");
 		Frames(3);
 		Assert.NotEqual(light, Picture("PoliceLight"));
+		Input.Type("7");
+		Frames(1);
+		Assert.Equal("", Level.BonusCode);
+		Assert.Empty(GUI.Drawn);
 
 		Click("UI_Pause_Menu");
 		Assert.Equal("UI_Pause_Menu_Actif", Picture("UI_Pause_Menu"));
 		string timer = Text("HUD_Timer");
-		float x = Player.transform.position.x;
+		float x = Player.transform.position.x, progress = Hero.LevelPercentxPos;
 		Frames(50);
 		Assert.Equal(timer, Text("HUD_Timer"));
 		Assert.Equal(x, Player.transform.position.x);
+		Assert.Equal(progress, Hero.LevelPercentxPos);
 		Click("UI_Pause_Menu");
 		Assert.Equal("UI_Pause_Menu_Inactif", Picture("UI_Pause_Menu"));
 		Frames(5);
@@ -73,8 +78,9 @@ public class LevelTests
 		Frames(1);
 		Assert.True(Hero.CrouchActive);
 		GameObject awning = new GameObject("Awning");
-		awning.AddComponent<Collider>().size = new Vector3(100, 1, 1);
-		awning.transform.position = Hero.CrouchLinecastStartB.transform.position + Vector3.up;
+		awning.AddComponent<Collider>();
+		awning.transform.position = Hero.CrouchLinecastStartA.transform.position + Vector3.up;
+		awning.transform.parent = Player.transform;
 		Frames(1);
 		Input.Release(KeyCode.DownArrow);
 		Frames(40);
@@ -130,7 +136,7 @@ public class LevelTests
 		Assert.True(Hero.AvoidActive && !Hero.BlockedActive);
 		Frames(23);
 
-		Meet("Climb");
+		GameObject climbed = Meet("Climb");
 		Assert.True(Hero.HitActive);
 		Assert.Equal("AA", Level.MAC.HitCounter);
 		Frames(125);
@@ -143,6 +149,8 @@ public class LevelTests
 		Frames(73);
 		Assert.True(Player.transform.position == stand);
 		Assert.True(Hero.RunActive && Player.collider.enabled && Hero.StandLocation == null);
+		Engine.Separate(Player, climbed);
+		Assert.True(Player.rigidbody.velocity == -Vector3.up * 35);
 
 		Level.MAC.HitCounter = string.Empty;
 		Program.Press(KeyCode.Space);
@@ -230,9 +238,15 @@ public class LevelTests
 		Assert.Null(GameObject.Find("__Items_Product_10(Clone)"));
 	}
 
-	[Fact]
-	public void RunningToTheEndWinsAndSendsTheScore()
+	[Theory]
+	[InlineData(".")]
+	[InlineData(",")]
+	public void RunningToTheEndWinsAndSendsTheScore(string decimalSeparator)
 	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo device = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		device.NumberFormat.NumberDecimalSeparator = decimalSeparator;
+		System.Globalization.CultureInfo.CurrentCulture = device;
 		Start("Level_01");
 		Program.Press(KeyCode.P);
 		Frames(3002);
@@ -242,6 +256,7 @@ public class LevelTests
 		Assert.Equal(0, sent.Points);
 		Assert.Equal(1, sent.Level);
 		Assert.Equal(int.Parse(Level.MAC.__Tval.Replace(".", "")), sent.Time);
+		System.Globalization.CultureInfo.CurrentCulture = culture;
 		Frames(155);
 		Assert.True(Level.EndingGameWinGrp.active);
 		Assert.Contains("suivant", GUI.Drawn);
@@ -250,7 +265,7 @@ public class LevelTests
 		Click("__Ending_Game_Btn_Next");
 		Assert.True(Level.EndingGameWinInsertCodeGrp.active && Level.DisplayCodeRequest);
 		Frames(1);
-		Assert.Equal(new[] { "", "", "suivant", "menu", "rejouer" }, GUI.Drawn);
+		Assert.Equal(new[] { "", "suivant", "menu", "rejouer" }, GUI.Drawn);
 	}
 
 	[Theory]
@@ -293,6 +308,10 @@ public class LevelTests
 		Click("__Ending_Game_Btn_Next");
 		Input.Type("999");
 		Frames(1);
+		WWW.Server = (url, form) => null;
+		Click("__Ending_Game_Btn_Submit_Code");
+		WWW.Server = Server.Answer;
+		Assert.False(Level.WaitCodeVerification);
 		Click("__Ending_Game_Btn_Submit_Code");
 		Frames(1);
 		Assert.Equal("__Ending_Game_Submit_Code_Invalide", Picture("__Ending_Game_Submit_Code_Validity"));
@@ -321,5 +340,14 @@ public class LevelTests
 		Assert.Equal(150, Level.MAC.Score);
 		Win();
 		Assert.Equal(150, Assert.Single(Server.Scores).Points);
+		Click("__Ending_Game_Btn_Next");
+		Server.AcceptCode("4321");
+		Input.Type("4321");
+		Frames(1);
+		Click("__Ending_Game_Btn_Submit_Code");
+		Frames(2);
+		Assert.Equal(1150, Level.MAC.Score);
+		Win();
+		Assert.Equal(1150, Server.Scores.Last().Points);
 	}
 }

@@ -39,6 +39,8 @@ public class MenuTests
 		Application.LoadLevel(0);
 		core.StartCoroutine(core.GetRankedUserWebService());
 		Frames(5);
+		core.StartCoroutine(core.GetRankedUserWebService());
+		Frames(5);
 		Main_Menus menu = Main_Menus.Instance;
 		Assert.Equal(3, menu.RankedUserNbr);
 		Assert.Equal(new[] { "Ines", "Mohamed Amine Ben Salah", "Sami" }, menu.RankedUserName);
@@ -81,6 +83,9 @@ public class MenuTests
 		Assert.Equal(new[] { "Chaos Look", " + 100 pt" }, new[] { Text("ProductName"), Text("ProductBonus") });
 		Assert.True(dock.DockElements[2].transform.localScale.x > 1.2f);
 		Assert.Equal(1, dock.DockElements[8].transform.localScale.x);
+		Input.mousePosition = Vector3.zero;
+		Frames(40);
+		Assert.Equal(1, dock.DockElements[2].transform.localScale.x);
 
 		Main_Menus.Instance.CurrentMenuState = "GS_08_Grp";
 		Frames(1);
@@ -123,6 +128,12 @@ public class MenuTests
 		Application.LoadLevel("Level_01");
 		Rect inset = GameObject.Find("__Mobile_Jump_Btn").guiTexture.pixelInset;
 		Assert.Equal(new[] { 0, 0, 100f * 1240 / 980, 50f * 600 / 735 }, new[] { inset.x, inset.y, inset.width, inset.height });
+		GameObject centred = new GameObject("Centred");
+		centred.AddComponent<GUITexture>().pixelInset = new Rect(-50, -25, 100, 50);
+		centred.AddComponent<GUI_Resize>();
+		Frames(1);
+		inset = centred.guiTexture.pixelInset;
+		Assert.Equal(new[] { -inset.width / 2, -inset.height / 2 }, new[] { inset.x, inset.y });
 
 		GameObject[] climbs = Obstacles("Climb");
 		foreach (GameObject climb in climbs)

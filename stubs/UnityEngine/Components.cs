@@ -66,10 +66,13 @@ namespace UnityEngine
 	public class Collision
 	{
 		public ContactPoint[] contacts;
+		public Collider collider;
 
-		internal Collision(Collider other)
+		// As in Unity, a collision that ends has no contact points.
+		internal Collision(Collider other, bool ended)
 		{
-			contacts = new ContactPoint[] { new ContactPoint { otherCollider = other } };
+			collider = other;
+			contacts = ended ? new ContactPoint[0] : new ContactPoint[] { new ContactPoint { otherCollider = other } };
 		}
 	}
 

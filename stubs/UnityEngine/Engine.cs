@@ -239,8 +239,8 @@ namespace UnityEngine
 			}
 			else
 			{
-				Send(a, "OnCollisionEnter", new Collision(colliderB));
-				Send(b, "OnCollisionEnter", new Collision(colliderA));
+				Send(a, "OnCollisionEnter", new Collision(colliderB, false));
+				Send(b, "OnCollisionEnter", new Collision(colliderA, false));
 			}
 		}
 
@@ -250,8 +250,8 @@ namespace UnityEngine
 			Collider colliderA = Touchable(a), colliderB = Touchable(b);
 			if (colliderA != null && colliderB != null)
 			{
-				Send(a, "OnCollisionExit", new Collision(colliderB));
-				Send(b, "OnCollisionExit", new Collision(colliderA));
+				Send(a, "OnCollisionExit", new Collision(colliderB, true));
+				Send(b, "OnCollisionExit", new Collision(colliderA, true));
 			}
 		}
 

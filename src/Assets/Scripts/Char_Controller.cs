@@ -260,11 +260,11 @@ public class Char_Controller : MonoBehaviour {
 				}
 				else{
 				GameObject leveldistance = GameObject.Find("Level_Progress_Bar");
-				leveldistance.transform.position = new Vector3(leveldistance.transform.position.x + 0.00005f,-0.008f,0);
+				leveldistance.transform.position = new Vector3(leveldistance.transform.position.x + 0.0025f * Time.deltaTime,-0.008f,0);
 				LevelPercentxPos = leveldistance.transform.position.x;
 				
 				percent.guiText.text = Mathf.FloorToInt(LevelPercent).ToString() + "%";
-				LevelPercent+= 0.033f;
+				LevelPercent+= 1.65f * Time.deltaTime;
 				} 
 			}
 		}
@@ -367,7 +367,7 @@ public class Char_Controller : MonoBehaviour {
 			else{
 				CrouchColliderDetection = false;
 			}
-			if(Physics.Linecast (CrouchLinecastStartB.transform.position,CrouchLinecastEndB.transform.position)){
+			if(CrouchColliderDetection || Physics.Linecast (CrouchLinecastStartB.transform.position,CrouchLinecastEndB.transform.position)){
 				CrouchColliderDetection = true;
 			}
 			else{
@@ -403,7 +403,7 @@ public class Char_Controller : MonoBehaviour {
 					RunActive = true;
 					RunFrameIndex = 0;
 				}
-				if(CrouchFrameIndex >= 9 && !CrouchColliderDetection){
+				if(CrouchFrameIndex >= 9){
 					CrouchFrameIndex = 0;
 				}					
 			}
@@ -566,8 +566,7 @@ public class Char_Controller : MonoBehaviour {
 	
 	void OnCollisionExit(Collision collision){
 		if(gameObject.collider.enabled){
-		ContactPoint contact = collision.contacts[0];
-			if(contact.otherCollider.tag == "Climb"){
+			if(collision.collider.tag == "Climb"){
 				if(gameObject.transform.position.y >= 12 && !AvoidActive && !JumpActive && !FallActive && !HitActive){
 					ColliderResize(1);
 					gameObject.rigidbody.velocity = -Vector3.up *35;

@@ -305,7 +305,7 @@ public class Game_Level_Manager : MonoBehaviour
 			}
 			
 			MAC.Timer	= Time.time - TimerOffsetCounter;
-			MAC.__Tval 	= (Time.time - TimerOffsetCounter).ToString("00.00");
+			MAC.__Tval 	= (Time.time - TimerOffsetCounter).ToString("00.00", System.Globalization.CultureInfo.InvariantCulture);
 			
 			
 			score.guiText.text = MAC.Score.ToString() + " Pt";
@@ -870,8 +870,6 @@ public class Game_Level_Manager : MonoBehaviour
 	{
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(Screen.width / standardResolution_04InstructionsX, Screen.height / standardResolution_04InstructionsY, 1));
 		
-		BonusCode = GUI.TextField (new Rect (525, 300, 300, 20), BonusCode, 20, GUI_Style_A);
-		
 		
 		// CODE VALIDATION
 		if (LevelFinish && DisplayCodeRequest)
@@ -883,7 +881,7 @@ public class Game_Level_Manager : MonoBehaviour
 				GUI_Style_A.fontSize = 10;
 			}
 			
-			BonusCode = GUI.TextField (new Rect ((Screen.width / 2), Screen.height / 2, 300, 20), BonusCode, 20, GUI_Style_A);
+			BonusCode = GUI.TextField (new Rect ((standardResolution_04InstructionsX / 2), standardResolution_04InstructionsY / 2, 300, 20), BonusCode, 20, GUI_Style_A);
 		}
 	}
 }

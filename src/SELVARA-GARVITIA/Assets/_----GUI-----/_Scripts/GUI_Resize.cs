@@ -13,7 +13,7 @@ public class GUI_Resize : MonoBehaviour
 			float guiTextureWidth = gameObject.guiTexture.pixelInset.width;
 			float guiTextureHeight = gameObject.guiTexture.pixelInset.height;
 
-				gameObject.guiTexture.pixelInset = new Rect(0,0,guiTextureWidth * Screen.width / startUpWidthResolution, guiTextureHeight * Screen.height / startUpHeightResolution);					
+				gameObject.guiTexture.pixelInset = new Rect(gameObject.guiTexture.pixelInset.x * Screen.width / startUpWidthResolution,gameObject.guiTexture.pixelInset.y * Screen.height / startUpHeightResolution,guiTextureWidth * Screen.width / startUpWidthResolution, guiTextureHeight * Screen.height / startUpHeightResolution);					
 		}
 		
 		if (gameObject.guiText)

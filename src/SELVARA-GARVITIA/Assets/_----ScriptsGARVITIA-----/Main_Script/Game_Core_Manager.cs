@@ -199,10 +199,10 @@ public class Game_Core_Manager : MonoBehaviour {
 	{
 		string DecryptedValue = string.Empty;
 		
-		int Gandal = int.Parse(value.Substring(0,1));
+		int Gandal = 0;
 		int TabLength = 0;
 		
-		int verify; if( int.TryParse(value.Substring(0,1), out verify) )
+		if( value.Length > 0 && int.TryParse(value.Substring(0,1), out Gandal) )
  		{
 			value = value.Substring(1, value.Length - 1);
 		
@@ -379,7 +379,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		}
 		
 		// Time Data Variable Verification
-		if(Game_Level_Manager.Instance.MAC.Timer.ToString("00.00") == Game_Level_Manager.Instance.MAC.__Tval.ToString() )
+		if(Game_Level_Manager.Instance.MAC.Timer.ToString("00.00", System.Globalization.CultureInfo.InvariantCulture) == Game_Level_Manager.Instance.MAC.__Tval.ToString() )
 		{
 			string chain = Game_Level_Manager.Instance.MAC.__Tval;
 			string[] split = chain.Split(new char[] {'.'});
@@ -446,6 +446,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		    tabIndex++;
 		}
 		// Create Ranked User Array About Core Data setting 
+		Main_Menus.Instance.RankedUserNbr = 0;
 		for (int i = 0; i < split.Length-3; i+= 3)
 		{			
     		Main_Menus.Instance.RankedUserNbr++;
@@ -619,7 +620,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		
 		if(int.TryParse(MAC.HoldBonusCode, out checker) && MAC.HoldBonusCode == "1000")
 		{
-			Game_Level_Manager.Instance.MAC.Score = 1000;
+			Game_Level_Manager.Instance.MAC.Score += 1000;
 			
 			for (int i = 0; i < 10; i++)
 			{
