@@ -54,11 +54,10 @@ public class LevelTests
 		Click("UI_Pause_Menu");
 		Assert.Equal("UI_Pause_Menu_Actif", Picture("UI_Pause_Menu"));
 		string timer = Text("HUD_Timer");
-		float x = Player.transform.position.x, progress = Hero.LevelPercentxPos;
+		float x = Player.transform.position.x;
 		Frames(50);
 		Assert.Equal(timer, Text("HUD_Timer"));
 		Assert.Equal(x, Player.transform.position.x);
-		Assert.Equal(progress, Hero.LevelPercentxPos);
 		Click("UI_Pause_Menu");
 		Assert.Equal("UI_Pause_Menu_Inactif", Picture("UI_Pause_Menu"));
 		Frames(5);

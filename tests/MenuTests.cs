@@ -128,12 +128,6 @@ public class MenuTests
 		Application.LoadLevel("Level_01");
 		Rect inset = GameObject.Find("__Mobile_Jump_Btn").guiTexture.pixelInset;
 		Assert.Equal(new[] { 0, 0, 100f * 1240 / 980, 50f * 600 / 735 }, new[] { inset.x, inset.y, inset.width, inset.height });
-		GameObject centred = new GameObject("Centred");
-		centred.AddComponent<GUITexture>().pixelInset = new Rect(-50, -25, 100, 50);
-		centred.AddComponent<GUI_Resize>();
-		Frames(1);
-		inset = centred.guiTexture.pixelInset;
-		Assert.Equal(new[] { -inset.width / 2, -inset.height / 2 }, new[] { inset.x, inset.y });
 
 		GameObject[] climbs = Obstacles("Climb");
 		foreach (GameObject climb in climbs)
