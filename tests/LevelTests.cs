@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using GameBackend;
 using UnityEngine;
@@ -242,10 +243,9 @@ public class LevelTests
 	[InlineData(",")]
 	public void RunningToTheEndWinsAndSendsTheScore(string decimalSeparator)
 	{
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo device = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		CultureInfo culture = CultureInfo.CurrentCulture, device = (CultureInfo)CultureInfo.InvariantCulture.Clone();
 		device.NumberFormat.NumberDecimalSeparator = decimalSeparator;
-		System.Globalization.CultureInfo.CurrentCulture = device;
+		CultureInfo.CurrentCulture = device;
 		Start("Level_01");
 		Program.Press(KeyCode.P);
 		Frames(3002);
@@ -255,7 +255,7 @@ public class LevelTests
 		Assert.Equal(0, sent.Points);
 		Assert.Equal(1, sent.Level);
 		Assert.Equal(int.Parse(Level.MAC.__Tval.Replace(".", "")), sent.Time);
-		System.Globalization.CultureInfo.CurrentCulture = culture;
+		CultureInfo.CurrentCulture = culture;
 		Frames(155);
 		Assert.True(Level.EndingGameWinGrp.active);
 		Assert.Contains("suivant", GUI.Drawn);
