@@ -199,14 +199,14 @@ public class Game_Core_Manager : MonoBehaviour {
 	{
 		string DecryptedValue = string.Empty;
 		
-		int Gandal = 0;
+		int RandomFillNbr = 0;
 		int TabLength = 0;
 		
-		if( value.Length > 0 && int.TryParse(value.Substring(0,1), out Gandal) )
+		if( value.Length > 0 && int.TryParse(value.Substring(0,1), out RandomFillNbr) )
  		{
 			value = value.Substring(1, value.Length - 1);
 		
- 			value = value.Substring(0, value.Length - Gandal);
+ 			value = value.Substring(0, value.Length - RandomFillNbr);
 
  			for (int i = 0; i < value.Length; i++) 
  			{
@@ -215,7 +215,7 @@ public class Game_Core_Manager : MonoBehaviour {
 
  				// Value in Array ==> 0-1-2-3-4-5-(6)-7-8-9-10-11-12-(13)
  				// Index +4 = 0-1-2-3-(4)-5-6-7-8-9-10-11-12-13-(14)
- 				i = i + Gandal; // ex Gandal = 2, First index = 0 then move 2 extend, index 3
+ 				i = i + RandomFillNbr; // ex RandomFillNbr = 2, First index = 0 then move 2 extend, index 3
  			}
 
 			string[] VerificationTab = new string[TabLength];
@@ -269,7 +269,7 @@ public class Game_Core_Manager : MonoBehaviour {
 ///////////////////////////////////////////////
 //   Custom MAC Cascade Validation protocol	 //
 ///////////////////////////////////////////////
-	public int MAC_Casacade(int initialVal, int index)
+	public int MAC_Cascade(int initialVal, int index)
 	{
 		int result = 0;
 		result = initialVal;
@@ -285,7 +285,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		int Adder = MAC.A;
 		int Soustracter = MAC.C;
 
-		// Casade MAC protocol
+		// Cascade MAC protocol
 		if(index == 1)
 		{						
 			result = initialVal * Multiplier + Adder - Soustracter;
@@ -327,7 +327,7 @@ public class Game_Core_Manager : MonoBehaviour {
 	{
 		bool 	sVerif = false; // Score Check
 		bool	tVerif = false; // Time Check
-		bool	lVerfif = false; // Level Checkbo
+		bool	lVerif = false; // Level Check
 		
 		int		levelIndex = 0;
 		int		t = 0; // Centisecondes
@@ -360,22 +360,22 @@ public class Game_Core_Manager : MonoBehaviour {
 		if(Application.loadedLevelName == "Level_01")
 		{
 			levelIndex = 1;
-			lVerfif = true;
+			lVerif = true;
 		}
 		if(Application.loadedLevelName == "Level_02")
 		{
 			levelIndex = 2;
-			lVerfif = true;
+			lVerif = true;
 		}
 		if(Application.loadedLevelName == "Level_03")
 		{
 			levelIndex = 3;
-			lVerfif = true;
+			lVerif = true;
 		}
 		if(Application.loadedLevelName == "Level_04")
 		{
 			levelIndex = 4;
-			lVerfif = true;
+			lVerif = true;
 		}
 		
 		// Time Data Variable Verification
@@ -409,7 +409,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		GameObject Suffix = GameObject.FindWithTag("MACSF");
 
 		// if all variables are true, user sends his score over to the webservice
-		if(sVerif && tVerif && lVerfif && Suffix != null)
+		if(sVerif && tVerif && lVerif && Suffix != null)
 		{
 			WWWForm form = new WWWForm();
 			form.AddField("id", MAC_WaveOne(Instance.MAC.UserFbID + Suffix.name));
@@ -504,14 +504,14 @@ public class Game_Core_Manager : MonoBehaviour {
 			
 				tmpMenuScreen_4 = GameObject.Find("User_"+i+"_Name");
 		
-				string userIndex = Main_Menus.Instance.RankedUserName[
+				string userName = Main_Menus.Instance.RankedUserName[
 					Main_Menus.Instance.RankedUserWindowsIndex+i].ToString();
 						
-					if(userIndex.Length > 16)
+					if(userName.Length > 16)
 					{
-	       				userIndex = userIndex.Substring(0, 15);
+	       				userName = userName.Substring(0, 15);
 					}
-					tmpMenuScreen_4.guiText.text = userIndex;
+					tmpMenuScreen_4.guiText.text = userName;
 					
 				tmpMenuScreen_4 = GameObject.Find("User_"+i+"_Score");
 					tmpMenuScreen_4.guiText.text = Main_Menus.Instance.RankedUserScore[
@@ -552,14 +552,14 @@ public class Game_Core_Manager : MonoBehaviour {
 		GameObject indicator = GameObject.Find("__Ending_Game_Submit_Code_Validity") as GameObject;
 		
 		// Fetch 
-		GameObject v1 = GameObject.FindWithTag("MACCT");
-		GameObject v2 = GameObject.FindWithTag("MACCF");
+		GameObject validAnswer = GameObject.FindWithTag("MACCT");
+		GameObject invalidAnswer = GameObject.FindWithTag("MACCF");
 		
 		GameObject timer = GameObject.Find("HUD_Timer") as GameObject;
 		
 		WWW www = new WWW("https://game-backend.example/servicemobile/codeverif.php", form);
 		yield return www;
-		if(MAC_WaveTwo(www.text.ToString()) == v1.name)
+		if(MAC_WaveTwo(www.text.ToString()) == validAnswer.name)
 		{
 			indicator.guiTexture.texture = Resources.Load("_End_Game/__Ending_Game_Submit_Code_Valide") as Texture2D;
 			MAC.HoldBonusCode = "1000";
@@ -585,7 +585,7 @@ public class Game_Core_Manager : MonoBehaviour {
 				}
 				}
 		}
-		if(MAC_WaveTwo(www.text.ToString()) == v2.name)
+		if(MAC_WaveTwo(www.text.ToString()) == invalidAnswer.name)
 		{
 			indicator.guiTexture.texture = Resources.Load("_End_Game/__Ending_Game_Submit_Code_Invalide") as Texture2D;
 			MAC.HoldBonusCode = "0";
@@ -599,8 +599,8 @@ public class Game_Core_Manager : MonoBehaviour {
 	/// </summary>
 	public IEnumerator BonusVerification()
 	{		
-		WWW score = new WWW("https://game-backend.example/service/invite.php");
-		yield return score;
+		WWW invitation = new WWW("https://game-backend.example/service/invite.php");
+		yield return invitation;
 		
 		string alphaNumLib = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789!@$?_-";
 		
@@ -608,13 +608,13 @@ public class Game_Core_Manager : MonoBehaviour {
 		
 		int checker;
 		
-		if(int.TryParse(Instance.MAC_WaveTwo(score.text), out checker))
+		if(int.TryParse(Instance.MAC_WaveTwo(invitation.text), out checker))
 		{
-			int index = int.Parse(Instance.MAC_WaveTwo(score.text)) * 50;
-			if(index <= 250)
+			int invitationBonus = int.Parse(Instance.MAC_WaveTwo(invitation.text)) * 50;
+			if(invitationBonus <= 250)
 			{
-				MAC.HoldBonusInvitation = index.ToString();
-				Game_Level_Manager.Instance.MAC.Score = index;
+				MAC.HoldBonusInvitation = invitationBonus.ToString();
+				Game_Level_Manager.Instance.MAC.Score = invitationBonus;
 			}
 		}
 		

@@ -65,10 +65,10 @@ public class MenuTests
 		Assert.Equal("2048", core.MAC_WaveTwo(written));
 		Assert.Null(core.MAC_WaveOne("2048"));
 		Assert.Equal("048", core.MAC_WaveTwo(written.Substring(0, 1) + "6" + written.Substring(2)));
-		Assert.Equal(12, core.MAC_Casacade(core.MAC_Casacade(12, 1), 2));
-		Assert.Equal(12 * Scenes.MACR1 + Scenes.MACR2 - Scenes.MACR3, core.MAC_Casacade(12, 1));
+		Assert.Equal(12, core.MAC_Cascade(core.MAC_Cascade(12, 1), 2));
+		Assert.Equal(12 * Scenes.MACR1 + Scenes.MACR2 - Scenes.MACR3, core.MAC_Cascade(12, 1));
 		core.MAC.M = 4;
-		Assert.Equal(0, core.MAC_Casacade(12, 1));
+		Assert.Equal(0, core.MAC_Cascade(12, 1));
 	}
 
 	[Fact]

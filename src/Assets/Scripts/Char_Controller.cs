@@ -54,7 +54,7 @@ public class Char_Controller : MonoBehaviour {
 	float IdleFrameIndex = 0;
 	float RunFrameIndex = 0;
 	float JumpFrameIndex = 0;
-	float AvoidFramIndex = 0;
+	float AvoidFrameIndex = 0;
 	float CrouchFrameIndex = 0;
 	float ClimbFrameIndex = 0;
 	float FallFrameIndex = 0;
@@ -411,12 +411,12 @@ public class Char_Controller : MonoBehaviour {
 		
 		if(AvoidActive){
 			if(!SuperMode){
-				if(AvoidFramIndex <= 18){
-					renderer.material.mainTexture = AvoidFrames[Mathf.FloorToInt(AvoidFramIndex)] as Texture2D;
-					AvoidFramIndex+= 0.8f;	
+				if(AvoidFrameIndex <= 18){
+					renderer.material.mainTexture = AvoidFrames[Mathf.FloorToInt(AvoidFrameIndex)] as Texture2D;
+					AvoidFrameIndex+= 0.8f;	
 				}				
-				if(AvoidFramIndex >= 18){
-					AvoidFramIndex = 0;
+				if(AvoidFrameIndex >= 18){
+					AvoidFrameIndex = 0;
 					RunActive = true;
 					JumpActive = false;
 					AvoidActive = false;
@@ -428,12 +428,12 @@ public class Char_Controller : MonoBehaviour {
 					BlockedActive = false;		
 				}
 			}else{
-				if(AvoidFramIndex <= 16){
-					renderer.material.mainTexture = SuperAvoidFrames[Mathf.FloorToInt(AvoidFramIndex)] as Texture2D;
-					AvoidFramIndex+= 0.8f;	
+				if(AvoidFrameIndex <= 16){
+					renderer.material.mainTexture = SuperAvoidFrames[Mathf.FloorToInt(AvoidFrameIndex)] as Texture2D;
+					AvoidFrameIndex+= 0.8f;	
 				}				
-				if(AvoidFramIndex >= 16){
-					AvoidFramIndex = 0;
+				if(AvoidFrameIndex >= 16){
+					AvoidFrameIndex = 0;
 					RunActive = true;
 					JumpActive = false;
 					AvoidActive = false;
@@ -817,11 +817,11 @@ public class Char_Controller : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter(Collider other) {
-			string DigitStr = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789!@$?_-";
+			string alphaNumLib = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789!@$?_-";
 		
 				if(!other.gameObject.name.Contains("__Items_Product_12") && !other.gameObject.name.Contains("__Items_Product_01") && !other.gameObject.name.Contains("__Items_Product_07") && !other.gameObject.name.Contains("__Items_Product_02") && !other.gameObject.name.Contains("__Items_Product_11") && !other.gameObject.name.Contains("__Items_Product_10"))
 				{
-					string Datastr2 = DigitStr.Substring(Random.Range(0,DigitStr.Length),1);
+					string Datastr2 = alphaNumLib.Substring(Random.Range(0,alphaNumLib.Length),1);
 				Game_Level_Manager.Instance.MAC.__Sval += Datastr2;
 				print("My Score Str = " + Game_Level_Manager.Instance.MAC.__Sval);			
 				}

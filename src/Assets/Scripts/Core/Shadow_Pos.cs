@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class Shadow_Pos : MonoBehaviour {
-    GameObject Taget;
+    GameObject Target;
 
 	// Use this for initialization
 	void Awake () {
-        Taget=GameObject.FindWithTag("Player");	
+        Target=GameObject.FindWithTag("Player");	
 	}
 	
 	void Start () {
@@ -14,9 +14,9 @@ public class Shadow_Pos : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (Taget != null)
+        if (Target != null)
             {
-		gameObject.transform.position=new Vector3(Taget.transform.position.x,gameObject.transform.position.y,gameObject.transform.position.z);
+		gameObject.transform.position=new Vector3(Target.transform.position.x,gameObject.transform.position.y,gameObject.transform.position.z);
             }
             else { Destroy(gameObject); }
 	}

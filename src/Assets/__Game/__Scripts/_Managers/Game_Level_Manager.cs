@@ -62,13 +62,13 @@ public class Game_Level_Manager : MonoBehaviour
 	string Level02_BannedElement01 = "none";
 	
 	private float ObstacleOffset = -72.00f; // -72.00f
-	GameObject[] ObstalcesA = new GameObject[10];
+	GameObject[] ObstaclesA = new GameObject[10];
 	
-	GameObject[] ObstalcesB = new GameObject[9];
+	GameObject[] ObstaclesB = new GameObject[9];
 	
-	GameObject[] ObstalcesC = new GameObject[12];
+	GameObject[] ObstaclesC = new GameObject[12];
 	
-	GameObject[] ObstalcesD = new GameObject[8];
+	GameObject[] ObstaclesD = new GameObject[8];
 	
 	private float ItemsOffset = -72.00f; // -72.00f
 	GameObject[] Items_Products = new GameObject[12];
@@ -124,64 +124,64 @@ public class Game_Level_Manager : MonoBehaviour
 		
 		if (Application.loadedLevelName == "Level_01")
 		{
-			ObstalcesA[0] = Resources.Load("Obstacle_01_Garbage_A") as GameObject;
-			ObstalcesA[1] = Resources.Load("Obstacle_01_Garbage_B") as GameObject;
-			ObstalcesA[2] = Resources.Load("Obstacle_02_Car_A") as GameObject;
-			ObstalcesA[3] = Resources.Load("Obstacle_03_Container_A_Collider") as GameObject;
-			ObstalcesA[4] = Resources.Load("Obstacle_04_Site_A") as GameObject;
-			ObstalcesA[5] = Resources.Load("Obstacle_05_Shop_A_Collider") as GameObject;
-			ObstalcesA[6] = Resources.Load("Obstacle_10_Station_A_Collider") as GameObject;
-			ObstalcesA[7] = Resources.Load("Obstacle_06_Grid_A") as GameObject;
-			ObstalcesA[8] = Resources.Load("Obstacle_06_Grid_C") as GameObject;
-			ObstalcesA[9] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
+			ObstaclesA[0] = Resources.Load("Obstacle_01_Garbage_A") as GameObject;
+			ObstaclesA[1] = Resources.Load("Obstacle_01_Garbage_B") as GameObject;
+			ObstaclesA[2] = Resources.Load("Obstacle_02_Car_A") as GameObject;
+			ObstaclesA[3] = Resources.Load("Obstacle_03_Container_A_Collider") as GameObject;
+			ObstaclesA[4] = Resources.Load("Obstacle_04_Site_A") as GameObject;
+			ObstaclesA[5] = Resources.Load("Obstacle_05_Shop_A_Collider") as GameObject;
+			ObstaclesA[6] = Resources.Load("Obstacle_10_Station_A_Collider") as GameObject;
+			ObstaclesA[7] = Resources.Load("Obstacle_06_Grid_A") as GameObject;
+			ObstaclesA[8] = Resources.Load("Obstacle_06_Grid_C") as GameObject;
+			ObstaclesA[9] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
 		}
 		
 		if (Application.loadedLevelName == "Level_02")
 		{
-			ObstalcesB[0] = Resources.Load("Obstacle_01_Garbage_C") as GameObject;
-			ObstalcesB[1] = Resources.Load("Obstacle_02_Car_B_Collider") as GameObject;
-			ObstalcesB[2] = Resources.Load("Obstacle_02_Car_C_Collider") as GameObject;
-			ObstalcesB[3] = Resources.Load("Obstacle_05_Shop_C_Collider") as GameObject;
-			ObstalcesB[4] = Resources.Load("Obstacle_06_Grid_B") as GameObject;
-			ObstalcesB[5] = Resources.Load("Obstacle_07_Sunshade_A") as GameObject;
-			ObstalcesB[6] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
-			ObstalcesB[7] = Resources.Load("Obstacle_09_Wires_A") as GameObject;
-			ObstalcesB[8] = Resources.Load("Obstacle_09_Wires_B") as GameObject;
+			ObstaclesB[0] = Resources.Load("Obstacle_01_Garbage_C") as GameObject;
+			ObstaclesB[1] = Resources.Load("Obstacle_02_Car_B_Collider") as GameObject;
+			ObstaclesB[2] = Resources.Load("Obstacle_02_Car_C_Collider") as GameObject;
+			ObstaclesB[3] = Resources.Load("Obstacle_05_Shop_C_Collider") as GameObject;
+			ObstaclesB[4] = Resources.Load("Obstacle_06_Grid_B") as GameObject;
+			ObstaclesB[5] = Resources.Load("Obstacle_07_Sunshade_A") as GameObject;
+			ObstaclesB[6] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
+			ObstaclesB[7] = Resources.Load("Obstacle_09_Wires_A") as GameObject;
+			ObstaclesB[8] = Resources.Load("Obstacle_09_Wires_B") as GameObject;
 		}
 		
 		if (Application.loadedLevelName == "Level_03")
 		{
-			ObstalcesC[0] = Resources.Load("Obstacle_01_Garbage_A") as GameObject;
-			ObstalcesC[1] = Resources.Load("Obstacle_01_Garbage_B") as GameObject;
-			ObstalcesC[2] = Resources.Load("Obstacle_02_Car_A") as GameObject;
-			ObstalcesC[3] = Resources.Load("Obstacle_02_Car_B_Collider") as GameObject;
-			ObstalcesC[4] = Resources.Load("Obstacle_03_Container_A_Collider") as GameObject;
-			ObstalcesC[5] = Resources.Load("Obstacle_04_Site_A") as GameObject;
-			ObstalcesC[6] = Resources.Load("Obstacle_05_Shop_A_Collider") as GameObject;
-			ObstalcesC[7] = Resources.Load("Obstacle_05_Shop_B_Collider") as GameObject;
-			ObstalcesC[8] = Resources.Load("Obstacle_10_Station_A_Collider") as GameObject;
-			ObstalcesC[9] = Resources.Load("Obstacle_06_Grid_A") as GameObject;
-			ObstalcesC[10] = Resources.Load("Obstacle_06_Grid_C") as GameObject;
-			ObstalcesC[11] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
+			ObstaclesC[0] = Resources.Load("Obstacle_01_Garbage_A") as GameObject;
+			ObstaclesC[1] = Resources.Load("Obstacle_01_Garbage_B") as GameObject;
+			ObstaclesC[2] = Resources.Load("Obstacle_02_Car_A") as GameObject;
+			ObstaclesC[3] = Resources.Load("Obstacle_02_Car_B_Collider") as GameObject;
+			ObstaclesC[4] = Resources.Load("Obstacle_03_Container_A_Collider") as GameObject;
+			ObstaclesC[5] = Resources.Load("Obstacle_04_Site_A") as GameObject;
+			ObstaclesC[6] = Resources.Load("Obstacle_05_Shop_A_Collider") as GameObject;
+			ObstaclesC[7] = Resources.Load("Obstacle_05_Shop_B_Collider") as GameObject;
+			ObstaclesC[8] = Resources.Load("Obstacle_10_Station_A_Collider") as GameObject;
+			ObstaclesC[9] = Resources.Load("Obstacle_06_Grid_A") as GameObject;
+			ObstaclesC[10] = Resources.Load("Obstacle_06_Grid_C") as GameObject;
+			ObstaclesC[11] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
 		}
 		
 		if (Application.loadedLevelName == "Level_04")
 		{
-			ObstalcesD[0] = Resources.Load("Obstacle_01_Garbage_C") as GameObject;
-			ObstalcesD[1] = Resources.Load("Obstacle_05_Shop_A_Collider") as GameObject;
-			ObstalcesD[2] = Resources.Load("Obstacle_10_Station_A_Collider") as GameObject;
-			ObstalcesD[3] = Resources.Load("Obstacle_06_Grid_A") as GameObject;
-			ObstalcesD[4] = Resources.Load("Obstacle_06_Grid_C") as GameObject;
-			ObstalcesD[5] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
-			ObstalcesD[6] = Resources.Load("Obstacle_11_Water") as GameObject;
-			ObstalcesD[7] = Resources.Load("Obstacle_07_Sunshade_B") as GameObject;
+			ObstaclesD[0] = Resources.Load("Obstacle_01_Garbage_C") as GameObject;
+			ObstaclesD[1] = Resources.Load("Obstacle_05_Shop_A_Collider") as GameObject;
+			ObstaclesD[2] = Resources.Load("Obstacle_10_Station_A_Collider") as GameObject;
+			ObstaclesD[3] = Resources.Load("Obstacle_06_Grid_A") as GameObject;
+			ObstaclesD[4] = Resources.Load("Obstacle_06_Grid_C") as GameObject;
+			ObstaclesD[5] = Resources.Load("Obstacle_08_Taft_Panel_A") as GameObject;
+			ObstaclesD[6] = Resources.Load("Obstacle_11_Water") as GameObject;
+			ObstaclesD[7] = Resources.Load("Obstacle_07_Sunshade_B") as GameObject;
 		}
 		
 		MAC.__Sval = MAC.__Hval = MAC.HitCounter = string.Empty;
 		HealthBar.guiTexture.texture = HealthBar3T;
 		
-		GameObject LocationA	= GameObject.Find("__Game_Core_Manager");
-		if (LocationA != null)
+		GameObject CoreManager	= GameObject.Find("__Game_Core_Manager");
+		if (CoreManager != null)
 		{
 			GameObject SoundSystemA	= GameObject.Find("AmbientSound");
 			SoundSystemA.GetComponent<AudioSource>().mute		= Game_Core_Manager.Instance.AmbientSoundMute;
@@ -512,8 +512,8 @@ public class Game_Level_Manager : MonoBehaviour
 					Sound.guiTexture.texture = NormalA;
 					EnableSound = false;
 					
-					GameObject LocationA	= GameObject.Find("__Game_Core_Manager");
-					if (LocationA != null)
+					GameObject CoreManager	= GameObject.Find("__Game_Core_Manager");
+					if (CoreManager != null)
 					{
 						Game_Core_Manager.Instance.AmbientSoundMute = false;
 						Game_Core_Manager.Instance.FxSoundMute = false;
@@ -532,8 +532,8 @@ public class Game_Level_Manager : MonoBehaviour
 					Sound.guiTexture.texture = NormalB;
 					EnableSound = true;
 					
-					GameObject LocationA	= GameObject.Find("__Game_Core_Manager");
-					if (LocationA != null)
+					GameObject CoreManager	= GameObject.Find("__Game_Core_Manager");
+					if (CoreManager != null)
 					{
 						Game_Core_Manager.Instance.AmbientSoundMute = true;
 						Game_Core_Manager.Instance.FxSoundMute = true;
@@ -550,8 +550,8 @@ public class Game_Level_Manager : MonoBehaviour
 		}
 		
 		
-		GameObject NextApl		= GameObject.Find("__Ending_Game_Btn_Next");
-		if (NextApl != null && NextApl.gameObject.guiTexture.HitTest(Input.mousePosition) && LevelFinish && !NextApl.animation.isPlaying &&
+		GameObject Next		= GameObject.Find("__Ending_Game_Btn_Next");
+		if (Next != null && Next.gameObject.guiTexture.HitTest(Input.mousePosition) && LevelFinish && !Next.animation.isPlaying &&
 		    !EndingGameLooseInsertCodeGrp.active && !EndingGameWinInsertCodeGrp.active && EndingGameScore.active)
 		{
 			if (Input.GetMouseButtonDown(0))
@@ -682,18 +682,18 @@ public class Game_Level_Manager : MonoBehaviour
 					{
 						IndexRaw = Random.Range(0, IndexLimit);
 						
-					}while((IndexRaw == PreviousObstacleIndex || ObstalcesA[IndexRaw].gameObject.tag == PreviousObstacleTag ));
+					}while((IndexRaw == PreviousObstacleIndex || ObstaclesA[IndexRaw].gameObject.tag == PreviousObstacleTag ));
 				
-				}while (PreviousObstacleTag == "Climb" && ObstalcesA[IndexRaw].gameObject.tag == "Crouch");
+				}while (PreviousObstacleTag == "Climb" && ObstaclesA[IndexRaw].gameObject.tag == "Crouch");
 				
-			}while (PreviousObstacleTag == "Crouch" && ObstalcesA[IndexRaw].gameObject.tag == "Climb");
+			}while (PreviousObstacleTag == "Crouch" && ObstaclesA[IndexRaw].gameObject.tag == "Climb");
 			
 			PreviousObstacleIndex 	= IndexRaw;
-			PreviousObstacleTag		= ObstalcesA[IndexRaw].gameObject.tag;
+			PreviousObstacleTag		= ObstaclesA[IndexRaw].gameObject.tag;
 			
 			ObstacleOffset += 66.00f;
 			
-			PreviousObstacleObj = Instantiate(ObstalcesA[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstalcesA[IndexRaw].transform.position.y, ObstalcesA[IndexRaw].transform.position.z), ObstalcesA[IndexRaw].transform.rotation) as GameObject;
+			PreviousObstacleObj = Instantiate(ObstaclesA[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstaclesA[IndexRaw].transform.position.y, ObstaclesA[IndexRaw].transform.position.z), ObstaclesA[IndexRaw].transform.rotation) as GameObject;
 		}
 		
 		
@@ -708,20 +708,20 @@ public class Game_Level_Manager : MonoBehaviour
 						do // dataset verification
 						{
 							IndexRaw = Random.Range(0, IndexLimit);
-						}while(IndexRaw == PreviousObstacleIndex || ObstalcesB[IndexRaw].gameObject.tag == PreviousObstacleTag);
+						}while(IndexRaw == PreviousObstacleIndex || ObstaclesB[IndexRaw].gameObject.tag == PreviousObstacleTag);
 					
-					}while (PreviousObstacleTag == "Climb" && ObstalcesB[IndexRaw].gameObject.tag == "Crouch");
+					}while (PreviousObstacleTag == "Climb" && ObstaclesB[IndexRaw].gameObject.tag == "Crouch");
 				
-				}while (PreviousObstacleTag == "Crouch" && ObstalcesB[IndexRaw].gameObject.tag == "Climb");
+				}while (PreviousObstacleTag == "Crouch" && ObstaclesB[IndexRaw].gameObject.tag == "Climb");
 
-			}while (ObstalcesB[IndexRaw].gameObject.name.Contains(Level02_BannedElement01)); // Obstacle_02_Car_B_Collider
+			}while (ObstaclesB[IndexRaw].gameObject.name.Contains(Level02_BannedElement01)); // Obstacle_02_Car_B_Collider
 			
 			PreviousObstacleIndex 	= IndexRaw;
-			PreviousObstacleTag		= ObstalcesB[IndexRaw].gameObject.tag;
+			PreviousObstacleTag		= ObstaclesB[IndexRaw].gameObject.tag;
 			
 			ObstacleOffset += 66.00f;
 			
-			PreviousObstacleObj = Instantiate(ObstalcesB[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstalcesB[IndexRaw].transform.position.y, ObstalcesB[IndexRaw].transform.position.z), ObstalcesB[IndexRaw].transform.rotation) as GameObject;
+			PreviousObstacleObj = Instantiate(ObstaclesB[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstaclesB[IndexRaw].transform.position.y, ObstaclesB[IndexRaw].transform.position.z), ObstaclesB[IndexRaw].transform.rotation) as GameObject;
 			
 			if (PreviousObstacleObj.gameObject.name.Contains("Obstacle_02_Car_B_Collider"))
 			{
@@ -741,18 +741,18 @@ public class Game_Level_Manager : MonoBehaviour
 					{
 						IndexRaw = Random.Range(0, IndexLimit);
 						
-					}while((IndexRaw == PreviousObstacleIndex || ObstalcesC[IndexRaw].gameObject.tag == PreviousObstacleTag ));
+					}while((IndexRaw == PreviousObstacleIndex || ObstaclesC[IndexRaw].gameObject.tag == PreviousObstacleTag ));
 				
-				}while (PreviousObstacleTag == "Climb" && ObstalcesC[IndexRaw].gameObject.tag == "Crouch");
+				}while (PreviousObstacleTag == "Climb" && ObstaclesC[IndexRaw].gameObject.tag == "Crouch");
 				
-			}while (PreviousObstacleTag == "Crouch" && ObstalcesC[IndexRaw].gameObject.tag == "Climb");
+			}while (PreviousObstacleTag == "Crouch" && ObstaclesC[IndexRaw].gameObject.tag == "Climb");
 			
 			PreviousObstacleIndex 	= IndexRaw;
-			PreviousObstacleTag		= ObstalcesC[IndexRaw].gameObject.tag;
+			PreviousObstacleTag		= ObstaclesC[IndexRaw].gameObject.tag;
 			
 			ObstacleOffset += 66.00f;
 			
-			PreviousObstacleObj = Instantiate(ObstalcesC[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstalcesC[IndexRaw].transform.position.y, ObstalcesC[IndexRaw].transform.position.z), ObstalcesC[IndexRaw].transform.rotation) as GameObject;
+			PreviousObstacleObj = Instantiate(ObstaclesC[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstaclesC[IndexRaw].transform.position.y, ObstaclesC[IndexRaw].transform.position.z), ObstaclesC[IndexRaw].transform.rotation) as GameObject;
 		}
 		
 		
@@ -766,18 +766,18 @@ public class Game_Level_Manager : MonoBehaviour
 					{
 						IndexRaw = Random.Range(0, IndexLimit);
 						
-					}while((IndexRaw == PreviousObstacleIndex || ObstalcesD[IndexRaw].gameObject.tag == PreviousObstacleTag ));
+					}while((IndexRaw == PreviousObstacleIndex || ObstaclesD[IndexRaw].gameObject.tag == PreviousObstacleTag ));
 				
-				}while (PreviousObstacleTag == "Climb" && ObstalcesD[IndexRaw].gameObject.tag == "Crouch");
+				}while (PreviousObstacleTag == "Climb" && ObstaclesD[IndexRaw].gameObject.tag == "Crouch");
 				
-			}while (PreviousObstacleTag == "Crouch" && ObstalcesD[IndexRaw].gameObject.tag == "Climb");
+			}while (PreviousObstacleTag == "Crouch" && ObstaclesD[IndexRaw].gameObject.tag == "Climb");
 			
 			PreviousObstacleIndex 	= IndexRaw;
-			PreviousObstacleTag		= ObstalcesD[IndexRaw].gameObject.tag;
+			PreviousObstacleTag		= ObstaclesD[IndexRaw].gameObject.tag;
 			
 			ObstacleOffset += 66.00f;
 			
-			PreviousObstacleObj = Instantiate(ObstalcesD[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstalcesD[IndexRaw].transform.position.y, ObstalcesD[IndexRaw].transform.position.z), ObstalcesD[IndexRaw].transform.rotation) as GameObject;
+			PreviousObstacleObj = Instantiate(ObstaclesD[IndexRaw], new Vector3(ObstacleOffset + OffsetPosition, ObstaclesD[IndexRaw].transform.position.y, ObstaclesD[IndexRaw].transform.position.z), ObstaclesD[IndexRaw].transform.rotation) as GameObject;
 		}
 	}
 	
