@@ -28,7 +28,7 @@ public class GUI_Level_Text : MonoBehaviour {
 		
 		if (Game_Level_Manager.Instance.LevelFinish)
 		{		
-			GameObject BtnLvl3 = GameObject.Find("__Ending_Game_Win_Grp/__Ending_Game_Btn_Next") as GameObject;
+			GameObject BtnLvl3 = GameObject.Find("__Ending_Game_Win_Grp/__Ending_Game_Btn_Next");
 			
 			if(BtnLvl3 != null)
 			if(Game_Level_Manager.Instance.EndingGameWinGrp && !Game_Level_Manager.Instance.EndingGameWinInsertCodeGrp.active)
@@ -36,7 +36,7 @@ public class GUI_Level_Text : MonoBehaviour {
 				BtnTextLvl3 = "suivant";
 				GUI.Button(new Rect(579.5f, 542.0f, 330.0f, 65.0f), BtnTextLvl3, TextStyleLvl);
 			}
-			BtnLvl3 = GameObject.Find("__Ending_Game_Insert_Code_Win/__Ending_Game_Btn_Main_Menu") as GameObject;
+			BtnLvl3 = GameObject.Find("__Ending_Game_Insert_Code_Win/__Ending_Game_Btn_Main_Menu");
 			
 			if(BtnLvl3 != null)
 			if(Game_Level_Manager.Instance.EndingGameWinInsertCodeGrp && !BtnLvl3.animation.isPlaying)
@@ -58,7 +58,7 @@ public class GUI_Level_Text : MonoBehaviour {
 				GUI.Button(new Rect(686.0f, 542.0f, 330.0f, 65.0f), BtnTextLvl2, TextStyleLvl);
 			}
 
-			BtnLvl3 = GameObject.Find("__Ending_Game_Loose_Grp/__Ending_Game_Btn_Next") as GameObject;
+			BtnLvl3 = GameObject.Find("__Ending_Game_Loose_Grp/__Ending_Game_Btn_Next");
 			
 			if(BtnLvl3 != null)
 			if(Game_Level_Manager.Instance.EndingGameLooseGrp && !Game_Level_Manager.Instance.EndingGameLooseInsertCodeGrp.active)
@@ -68,7 +68,7 @@ public class GUI_Level_Text : MonoBehaviour {
 				print(Game_Level_Manager.Instance.EndingGameLooseInsertCodeGrp);
 			}
 			
-			BtnLvl3 = GameObject.Find("__Ending_Game_Insert_Code_Loose/__Ending_Game_Btn_Main_Menu") as GameObject;
+			BtnLvl3 = GameObject.Find("__Ending_Game_Insert_Code_Loose/__Ending_Game_Btn_Main_Menu");
 			
 			if(BtnLvl3 != null)
 			if(Game_Level_Manager.Instance.EndingGameLooseInsertCodeGrp && !BtnLvl3.animation.isPlaying)

@@ -29,7 +29,7 @@ public class GUI_Menu_Text : MonoBehaviour {
 	{
 		GUI.matrix = Matrix4x4.TRS (new Vector3(0,0,0), Quaternion.identity, new Vector3 (Screen.width / standardResolution_04InstructionsX, Screen.height / standardResolution_04InstructionsY, 1.0f));
 		
-		GameObject GameScreen_03 = GameObject.Find("Game_Screen_03") as GameObject;
+		GameObject GameScreen_03 = GameObject.Find("Game_Screen_03");
 		
 		if(Main_Menus.Instance.CurrentMenuState == "GS_04_Grp" && !GameScreen_03.animation.isPlaying)
 		{
@@ -58,7 +58,7 @@ public class GUI_Menu_Text : MonoBehaviour {
 			GUI.Button(new Rect(594.0f, 530.0f, 330.0f, 65.0f), BtnText, TextStyle);
 		}
 		
-		GameObject GameScreen_07 = GameObject.Find("Game_Screen_07") as GameObject;
+		GameObject GameScreen_07 = GameObject.Find("Game_Screen_07");
 		
 		#region Classement Screen Btn
 		

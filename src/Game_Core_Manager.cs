@@ -144,7 +144,7 @@ public class Game_Core_Manager : MonoBehaviour {
 				verif2 = int.TryParse(partCSaltSfx, out verif2Val);
 				if (verif2)
 				{
-					WaveOneTab[i] = int.Parse(partCSaltSfx.ToString());
+					WaveOneTab[i] = int.Parse(partCSaltSfx);
 				}
 				else
 				{
@@ -317,7 +317,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		form.AddField("tel", Main_Menus.Instance.UserTel);
 		form.AddField("mail", Main_Menus.Instance.UserMail);
 		
-		WWW insurance = new WWW("https://game-backend.example/servicemobile/inscrir.php", form);
+		new WWW("https://game-backend.example/servicemobile/inscrir.php", form);
 		// We are ignoring the return variable since we're nop interested in success / failure.
 	}
 ////////////////////////
@@ -348,7 +348,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		// Score Data Variable Verification
 		if(Game_Level_Manager.Instance.MAC.Score == ( Game_Level_Manager.Instance.MAC.__Sval.Length  * 100 ) + bonusInvitation )
 		{
-			GameObject score = GameObject.Find("HUD_Score") as GameObject;
+			GameObject score = GameObject.Find("HUD_Score");
 			MAC.__Sval = score.ToString();
 			sVerif = true;
 			MAC.HoldBonusInvitation = "0";
@@ -392,11 +392,11 @@ public class Game_Core_Manager : MonoBehaviour {
 			{
 				if(s.Trim() != string.Empty && index == 0)
 				{
-					part1 = s.ToString();
+					part1 = s;
 				}
 				if(index == 1)
 				{
-					part2 = s.ToString();
+					part2 = s;
 				}
 				index++;
 			}
@@ -431,7 +431,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		WWW www = new WWW("https://game-backend.example/service/classement.php");
 		yield return www; // - attends la reception du WebService 
 		// -- Reception de la chaîne de caractère contenant les données -- //
-		string chain = www.text.ToString();
+		string chain = www.text;
 		string[] split = chain.Split(new char[] {';'});
 		
 		Main_Menus.Instance.RankedUserData = new string[split.Length];
@@ -441,7 +441,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		{
 		    if(s.Trim() != string.Empty)
 		    {
-		         Main_Menus.Instance.RankedUserData[tabIndex] = s.ToString();
+		         Main_Menus.Instance.RankedUserData[tabIndex] = s;
 		    }
 		    tabIndex++;
 		}
@@ -543,23 +543,21 @@ public class Game_Core_Manager : MonoBehaviour {
 	/// <summary>
 		/// This public void Verifies a unique code for getting the secret level
 		/// </summary>
-	public System.Collections.IEnumerator CodeVerification()
+	public IEnumerator CodeVerification()
 	{
 		WWWForm form = new WWWForm();
 			form.AddField("id", Instance.MAC.UserFbID);
-			form.AddField("code", MAC_WaveOne(Game_Level_Manager.Instance.BonusCode.ToString()+"MAC"));
+			form.AddField("code", MAC_WaveOne(Game_Level_Manager.Instance.BonusCode+"MAC"));
 		
-		GameObject indicator = GameObject.Find("__Ending_Game_Submit_Code_Validity") as GameObject;
+		GameObject indicator = GameObject.Find("__Ending_Game_Submit_Code_Validity");
 		
 		// Fetch 
 		GameObject validAnswer = GameObject.FindWithTag("MACCT");
 		GameObject invalidAnswer = GameObject.FindWithTag("MACCF");
 		
-		GameObject timer = GameObject.Find("HUD_Timer") as GameObject;
-		
 		WWW www = new WWW("https://game-backend.example/servicemobile/codeverif.php", form);
 		yield return www;
-		if(MAC_WaveTwo(www.text.ToString()) == validAnswer.name)
+		if(MAC_WaveTwo(www.text) == validAnswer.name)
 		{
 			indicator.guiTexture.texture = Resources.Load("_End_Game/__Ending_Game_Submit_Code_Valide") as Texture2D;
 			MAC.HoldBonusCode = "1000";
@@ -585,7 +583,7 @@ public class Game_Core_Manager : MonoBehaviour {
 				}
 				}
 		}
-		if(MAC_WaveTwo(www.text.ToString()) == invalidAnswer.name)
+		if(MAC_WaveTwo(www.text) == invalidAnswer.name)
 		{
 			indicator.guiTexture.texture = Resources.Load("_End_Game/__Ending_Game_Submit_Code_Invalide") as Texture2D;
 			MAC.HoldBonusCode = "0";
@@ -604,7 +602,7 @@ public class Game_Core_Manager : MonoBehaviour {
 		
 		string alphaNumLib = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789!@$?_-";
 		
-		GameObject scoreObj = GameObject.Find("HUD_Score") as GameObject;
+		GameObject scoreObj = GameObject.Find("HUD_Score");
 		
 		int checker;
 		

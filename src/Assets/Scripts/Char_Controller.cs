@@ -686,8 +686,8 @@ public class Char_Controller : MonoBehaviour {
 		
 		
 		if(contact.otherCollider.tag == "Climb"){
-			GripLocation = GameObject.Find(contact.otherCollider.gameObject.name.Replace("Collider","Grip")) as GameObject;
-			StandLocation = GameObject.Find(contact.otherCollider.gameObject.name.Replace("Collider","Stand")) as GameObject;
+			GripLocation = GameObject.Find(contact.otherCollider.gameObject.name.Replace("Collider","Grip"));
+			StandLocation = GameObject.Find(contact.otherCollider.gameObject.name.Replace("Collider","Stand"));
 
 			ColliderTag = "Climb";
 			if(SuperMode == false &&!JumpActive && GripLocation != null && StandLocation != null){
@@ -821,8 +821,7 @@ public class Char_Controller : MonoBehaviour {
 		
 				if(!other.gameObject.name.Contains("__Items_Product_12") && !other.gameObject.name.Contains("__Items_Product_01") && !other.gameObject.name.Contains("__Items_Product_07") && !other.gameObject.name.Contains("__Items_Product_02") && !other.gameObject.name.Contains("__Items_Product_11") && !other.gameObject.name.Contains("__Items_Product_10"))
 				{
-					string Datastr2 = alphaNumLib.Substring(Random.Range(0,alphaNumLib.Length),1);
-				Game_Level_Manager.Instance.MAC.__Sval += Datastr2;
+				Game_Level_Manager.Instance.MAC.__Sval += alphaNumLib.Substring(Random.Range(0,alphaNumLib.Length),1);
 				print("My Score Str = " + Game_Level_Manager.Instance.MAC.__Sval);			
 				}
 				}
