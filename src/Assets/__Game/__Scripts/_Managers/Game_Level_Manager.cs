@@ -650,25 +650,25 @@ public class Game_Level_Manager : MonoBehaviour
 		/// LEVEL 01 ///
 		if (Application.loadedLevelName == "Level_01")
 		{
-			IndexLimit = 10;
+			IndexLimit = ObstaclesA.Length;
 		}
 		
 		/// LEVEL 02 ///
 		if (Application.loadedLevelName == "Level_02")
 		{
-			IndexLimit = 9;
+			IndexLimit = ObstaclesB.Length;
 		}
 		
 		/// LEVEL 03 ///
 		if (Application.loadedLevelName == "Level_03")
 		{
-			IndexLimit = 12;
+			IndexLimit = ObstaclesC.Length;
 		}
 
 		/// LEVEL 04 ///
 		if (Application.loadedLevelName == "Level_04")
 		{
-			IndexLimit = 8;
+			IndexLimit = ObstaclesD.Length;
 		}
 		
 		
@@ -790,7 +790,7 @@ public class Game_Level_Manager : MonoBehaviour
 		
 		do
 		{
-			IndexRaw = Random.Range(0, 12);
+			IndexRaw = Random.Range(0, Items_Products.Length);
 			
 		}while(IndexRaw == PreviousProductIndex);
 		
@@ -848,7 +848,7 @@ public class Game_Level_Manager : MonoBehaviour
 		{
 			do
 			{
-				IndexRaw = Random.Range(5, 12); // take out the bonus / hard mode
+				IndexRaw = Random.Range(5, Items_Products.Length); // take out the bonus / hard mode
 				
 			}while(IndexRaw == PreviousProductIndex);
 		}
